@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using BE;
-using UnityEngine.SocialPlatforms;
 
 public class LoadingScript : MonoBehaviour
 {
