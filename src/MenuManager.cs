@@ -96,8 +96,8 @@ public class MenuManager : MonoBehaviour
 
 	public void AdjustPanelSizes()
     {
-		// Only bucket 1 uses ratio4_3. Buckets 0 and 2 both take ratio16_9.
-		if (GetAspectRatio () == 1)
+		// Only bucket 2 (4:3) uses ratio4_3. Buckets 0 and 1 both take ratio16_9.
+		if (GetAspectRatio () == 2)
         {
 			for (int i = 0; i < panelScales.Count; i++)
             {

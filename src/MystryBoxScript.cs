@@ -30,7 +30,7 @@ public class MystryBoxScript : MonoBehaviour {
     public UnityEngine.UI.Image progressBar;
     public UnityEngine.UI.Text progressText;
 
-    string url = "http://www.google.com";
+    public string url = "http://www.google.com";
     public bool thereIsConnection;
 
     List<GameObject> boxesList = new List<GameObject>();

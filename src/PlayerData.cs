@@ -79,16 +79,14 @@ public class PlayerData : MonoBehaviour
     }
 
     /// <summary>
-    /// Returns currentValue / MaxValue using integer division, e.g. 50 of 200 gives 0, while 200 of
-    /// 200 gives 1; a zero or negative MaxValue gives 0.
+    /// Returns currentValue / MaxValue, e.g. 50 of 200 gives 0.25; a zero or negative MaxValue
+    /// gives 0.
     /// </summary>
     float GetFillAmmountValue(long MaxValue,long currentValue)
     {
         if(MaxValue > 0)
         {
-            // MaxValue/10 is integer division before being stored, so values below 10 give 0 and a
-            // division by zero.
-            float tempTargetSlotnumber = MaxValue/10;
+            float tempTargetSlotnumber = MaxValue/10f;
             return (currentValue*MaxValue) / (10 * MaxValue * tempTargetSlotnumber);
         }
         return 0f;

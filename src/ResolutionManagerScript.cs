@@ -48,8 +48,7 @@ public class ResolutionManager : MonoBehaviour
     {
         for (int i = 0; i < listOfObjectsToResize.Count; i++)
         {
-            // The scale value is written to both axes of the anchored position, not to the scale.
-            listOfObjectsToResize[i].theObject.GetComponent<RectTransform>().anchoredPosition =
+            listOfObjectsToResize[i].theObject.GetComponent<RectTransform>().localScale =
                new Vector3(listOfObjectsToResize[i].scaleForIPad, listOfObjectsToResize[i].scaleForIPad, 0);
         }
         // Marker positions are set only for the iPad layout; other layouts keep whatever values
@@ -67,7 +66,7 @@ public class ResolutionManager : MonoBehaviour
     {
         for (int i = 0; i < listOfObjectsToResize.Count; i++)
         {
-            listOfObjectsToResize[i].theObject.GetComponent<RectTransform>().anchoredPosition =
+            listOfObjectsToResize[i].theObject.GetComponent<RectTransform>().localScale =
                 new Vector3(listOfObjectsToResize[i].scaleForOthers, listOfObjectsToResize[i].scaleForOthers, 0);
         }
         for (int i = 0; i < listOfObjectsToReposition.Count; i++)

@@ -1,20 +1,13 @@
-using System.IO;
 using UnityEngine;
 using Xunit;
 
-// The scripts keep static instances, so the tests run one at a time.
-[assembly: CollectionBehavior(DisableTestParallelization = true)]
-
-public class LoadingTests
+public class LoadingTests : SceneTest
 {
 	[Fact]
 	public void OneLoadingScreenSurvivesAndTheTwoScreensNeverShowTogether()
 	{
-		PlayerPrefs.path = Path.GetTempFileName();
-		Engine.Reset();
-		LoadingScript.instance = null;
-		LoadingScript first = MakeLoading();
-		LoadingScript second = MakeLoading();
+		LoadingScript first = LoadingScript.instance;
+		LoadingScript second = new GameObject("Loading").AddComponent<LoadingScript>();
 		Engine.Frame();
 
 		Assert.Same(first, LoadingScript.instance);
@@ -27,13 +20,5 @@ public class LoadingTests
 		first.OpenNoInternetScreen();
 		Assert.True(first.NoInternetScreen.activeSelf);
 		Assert.False(first.LoadingPanel.activeSelf);
-	}
-
-	static LoadingScript MakeLoading()
-	{
-		LoadingScript loading = new GameObject("Loading").AddComponent<LoadingScript>();
-		loading.LoadingPanel = new GameObject("LoadingPanel");
-		loading.NoInternetScreen = new GameObject("NoInternetScreen");
-		return loading;
 	}
 }
