@@ -21,7 +21,6 @@ public static class Program
 			aspect = Number(size[0]) / Number(size[1]);
 		}
 		Scene.Build(args.Length > 0 ? args[0] : Scene.connectionUrl, aspect);
-		Engine.Frame();
 		string line;
 		while (!Engine.quit && (line = Console.ReadLine()) != null)
 		{

@@ -19,7 +19,8 @@ public static class Scene
 	static readonly List<GameObject> roots = new List<GameObject>();
 
 	/// <summary>
-	/// Starts the game afresh over the saved PlayerPrefs, as a new run would.
+	/// Starts the game afresh over the saved PlayerPrefs, as a new run would, and runs its first half
+	/// second: the knobs settle and the connection check ends.
 	/// </summary>
 	public static void Build(string url, float aspect)
 	{
@@ -131,6 +132,7 @@ public static class Scene
 		{
 			root.SetActive(true);
 		}
+		Engine.Run(0.5f);
 	}
 
 	/// <summary>

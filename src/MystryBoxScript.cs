@@ -176,6 +176,7 @@ public class MystryBoxScript : MonoBehaviour {
             {
                 ChangeButtonStatus(true);
             }));
+            AdsManager.instance.ShowRewardedVideo("MystryBox", OpenBoxCallBack);
         }
         else
         {

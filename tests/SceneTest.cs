@@ -24,12 +24,11 @@ public abstract class SceneTest
 	protected static MenuManager menu { get { return MenuManager.instance; } }
 
 	/// <summary>
-	/// A new run of the game over the same PlayerPrefs; its first half second runs.
+	/// A new run of the game over the same PlayerPrefs.
 	/// </summary>
 	protected static void Restart(float aspect, string url = null)
 	{
 		Scene.Build(url ?? Scene.connectionUrl, aspect);
-		Engine.Run(0.5f);
 	}
 
 	protected static void Run(params string[] commands)
