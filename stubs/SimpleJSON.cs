@@ -1,5 +1,5 @@
 // Stand-in for the SimpleJSON library, which no registry serves: Parse hands the text to
-// System.Text.Json and gives null when it is not JSON.
+// System.Text.Json and gives null when it is not JSON. The menu only asks whether it parsed.
 using System.Text.Json;
 using System.Text.Json.Nodes;
 
@@ -7,12 +7,6 @@ namespace SimpleJSON
 {
 	public class JSONNode
 	{
-		public readonly JsonNode value;
-
-		public JSONNode(JsonNode value)
-		{
-			this.value = value;
-		}
 	}
 
 	public static class JSON
@@ -21,7 +15,8 @@ namespace SimpleJSON
 		{
 			try
 			{
-				return new JSONNode(JsonNode.Parse(text));
+				JsonNode.Parse(text);
+				return new JSONNode();
 			}
 			catch (JsonException)
 			{
