@@ -414,7 +414,7 @@ public class MenuManager : MonoBehaviour
 
 	public void ClosePromoBox()
     {
-		_promoPanelWarningText.text="Invalid Entry";
+		_promoPanelWarningText.text=string.Empty;
 		ClearInputField();
 		promoBox.SetActive(false);
 	}
