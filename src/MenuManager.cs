@@ -169,9 +169,8 @@ public class MenuManager : MonoBehaviour
 		// With a zero or negative maximum this returns 0 rather than dividing by zero.
 		if (MaxValue > 0) 
 		{
-			float tmp=(float)MaxValue/10f;
 			// This reduces to currentValue / MaxValue. For example, 50 of 200 gives 0.25.
-			return ((float)currentValue * MaxValue) / ((float)(10 * MaxValue) * tmp);
+			return ((float)currentValue * MaxValue) / (10 * MaxValue * (MaxValue/10f));
 		}
 		return 0;
 	}

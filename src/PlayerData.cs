@@ -86,8 +86,7 @@ public class PlayerData : MonoBehaviour
     {
         if(MaxValue > 0)
         {
-            float tempTargetSlotnumber = MaxValue/10f;
-            return (currentValue*MaxValue) / (10 * MaxValue * tempTargetSlotnumber);
+            return (currentValue*MaxValue) / (10 * MaxValue * (MaxValue/10f));
         }
         return 0f;
     }
