@@ -293,11 +293,9 @@ public class MystryBoxScript : MonoBehaviour {
     IEnumerator UpdateProgressBar(float targetFillAmount)
     {
         float currentFillAmount = progressBar.fillAmount;
-        float tempTimer = 0;
         while (currentFillAmount < targetFillAmount)
         {
-            tempTimer = Time.deltaTime/2;
-            currentFillAmount += tempTimer;
+            currentFillAmount += Time.deltaTime/2;
             progressBar.fillAmount = currentFillAmount;
             yield return null;
         }
