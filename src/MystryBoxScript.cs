@@ -212,7 +212,7 @@ public class MystryBoxScript : MonoBehaviour {
     /// </summary>
     IEnumerator collectingReward(int itemNum)
     {
-        openButtonList[itemNum].gameObject.SetActive(false);
+        openButtonList[itemNum].SetActive(false);
         yield return new WaitForSeconds(1.2f);
 
         Preferences.Credits += priceList[itemNum];
