@@ -127,7 +127,7 @@ public class MenuManager : MonoBehaviour
 		// unlocked button also has its first child hidden.
 		for(int a=0;a<Preferences.unlockedTheme;a++)
 		{
-			listOfLevels [a].GetComponent<Button>().interactable=true;
+			listOfLevels [a].interactable=true;
 			if (listOfLevels [a].transform.childCount > 0) 
 			{
 				listOfLevels [a].transform.GetChild (0).gameObject.SetActive (false);
